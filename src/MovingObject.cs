@@ -45,11 +45,9 @@ public class MovingObject : MonoBehaviour
         {
             if (animationType == anim.UP_Down)
             {
-                // Rotation only applies for UP_Down and Left_Right here, but Revert also flips
-                // Corner, so a rotating Corner object stays flipped after its first Revert.
                 transform.DORotateQuaternion(Quaternion.AngleAxis(0, Vector2.right),0.1f);
             }
-            if (animationType == anim.Left_Right)
+            if (animationType == anim.Left_Right || animationType == anim.Corner)
             {
                 transform.DORotateQuaternion(Quaternion.AngleAxis(0, Vector2.up), 0.1f);
             }
