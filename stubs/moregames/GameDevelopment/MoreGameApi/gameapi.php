@@ -1,0 +1,1 @@
+Counting Train|https://play.google.com/store/apps/details?id=com.example.counting|http://moregames.example/images/one.png#Matching Game|https://play.google.com/store/apps/details?id=com.example.matching|http://moregames.example/images/self.png#Colour Puzzle|https://play.google.com/store/apps/details?id=com.example.colours|http://moregames.example/images/two.png#
