@@ -267,7 +267,7 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// Reads commands one a line until quit or the end: click NAME, hold NAME SECONDS, drag NAME TO,
+        /// Reads commands one a line until quit or the end: click NAME (which may hold spaces), hold NAME SECONDS, drag NAME TO,
         /// key KEY, wait SECONDS, show, quit.
         /// </summary>
         public static void Run(TextReader input, TextWriter output)
@@ -278,7 +278,8 @@ namespace UnityEngine
             {
                 string[] word = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
                 if (word.Length == 0) continue;
-                GameObject target = word.Length > 1 && word[0] != "wait" && word[0] != "key" ? Find(word[1]) : null;
+                GameObject target = word.Length < 2 || word[0] == "wait" || word[0] == "key" ? null
+                    : Find(word[0] == "click" ? line.Trim().Substring(6).Trim() : word[1]);
                 GameObject to = word.Length > 2 && word[0] == "drag" ? Find(word[2]) : null;
                 if ((word[0] == "click" || word[0] == "hold" || word[0] == "drag") && (target == null || word[0] == "drag" && to == null))
                 {
