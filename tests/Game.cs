@@ -15,6 +15,9 @@ static class Game
     static StringWriter output;
     static GameObject scene;
 
+    // The maker's server is out of reach unless a test starts its stand-in.
+    static Game() => Environment.SetEnvironmentVariable("http_proxy", null);
+
     /// <summary>
     /// A new install unless fresh is false; prefs are set before the launch, as earlier launches would
     /// have.

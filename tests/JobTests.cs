@@ -270,5 +270,6 @@ public class JobTests
         Assert.Equal(12, new BsonObjectId(new byte[12]).Value.Length);
         Assert.Throws<ArgumentNullException>(() => new BsonObjectId(null));
         Assert.Throws<Exception>(() => new BsonObjectId(new byte[11]));
+        Assert.Throws<Exception>(() => new BsonObjectId(new byte[13]));
     }
 }
