@@ -114,6 +114,6 @@ namespace DG.Tweening
             return DOTween.To(t, duration, k => t.anchoredPosition = new Vector2(t.anchoredPosition.x, Snap(start + (end - start) * k, snapping)));
         }
 
-        public static int DOKill(this Transform t, bool complete = false) => DOTween.tweens.RemoveAll(x => x.target == t);
+        public static int DOKill(this Transform t, bool complete = false) => DOTween.tweens.RemoveAll(x => ReferenceEquals(x.target, t));
     }
 }
