@@ -67,19 +67,16 @@ public class VT_GoogleAds : VT_Singleton<VT_GoogleAds>
         {
             interstitial.Show();
         }
-        else if (OnAdClosed != null)
+        else
         {
-            OnAdClosed();
+            OnAdClosed?.Invoke();
         }
     }
 
     void HandleInterstitialClosed(object sender, EventArgs args)
     {
         RequestInterstitial();
-        if (OnAdClosed != null)
-        {
-            OnAdClosed();
-        }
+        OnAdClosed?.Invoke();
     }
 
     public void RequestNativeExpressAdView(AdPosition position)

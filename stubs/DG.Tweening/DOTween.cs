@@ -68,6 +68,10 @@ namespace DG.Tweening
     {
         static float Snap(float v, bool snapping) => snapping ? (float)Math.Round(v) : v;
 
+        /// <summary>One axis from start to end; set writes it back without touching the others.</summary>
+        static Tweener Axis(object target, float start, float end, float duration, bool snapping, Action<float> set)
+            => DOTween.To(target, duration, k => set(Snap(start + (end - start) * k, snapping)));
+
         public static Tweener DOMove(this Transform t, Vector3 end, float duration, bool snapping = false)
         {
             Vector3 start = t.position;
@@ -79,16 +83,10 @@ namespace DG.Tweening
         }
 
         public static Tweener DOMoveX(this Transform t, float end, float duration, bool snapping = false)
-        {
-            float start = t.position.x;
-            return DOTween.To(t, duration, k => t.position = new Vector3(Snap(start + (end - start) * k, snapping), t.position.y, t.position.z));
-        }
+            => Axis(t, t.position.x, end, duration, snapping, x => t.position = new Vector3(x, t.position.y, t.position.z));
 
         public static Tweener DOMoveY(this Transform t, float end, float duration, bool snapping = false)
-        {
-            float start = t.position.y;
-            return DOTween.To(t, duration, k => t.position = new Vector3(t.position.x, Snap(start + (end - start) * k, snapping), t.position.z));
-        }
+            => Axis(t, t.position.y, end, duration, snapping, y => t.position = new Vector3(t.position.x, y, t.position.z));
 
         public static Tweener DOScale(this Transform t, Vector3 end, float duration)
         {
@@ -103,16 +101,10 @@ namespace DG.Tweening
         }
 
         public static Tweener DOAnchorPosX(this RectTransform t, float end, float duration, bool snapping = false)
-        {
-            float start = t.anchoredPosition.x;
-            return DOTween.To(t, duration, k => t.anchoredPosition = new Vector2(Snap(start + (end - start) * k, snapping), t.anchoredPosition.y));
-        }
+            => Axis(t, t.anchoredPosition.x, end, duration, snapping, x => t.anchoredPosition = new Vector2(x, t.anchoredPosition.y));
 
         public static Tweener DOAnchorPosY(this RectTransform t, float end, float duration, bool snapping = false)
-        {
-            float start = t.anchoredPosition.y;
-            return DOTween.To(t, duration, k => t.anchoredPosition = new Vector2(t.anchoredPosition.x, Snap(start + (end - start) * k, snapping)));
-        }
+            => Axis(t, t.anchoredPosition.y, end, duration, snapping, y => t.anchoredPosition = new Vector2(t.anchoredPosition.x, y));
 
         public static int DOKill(this Transform t, bool complete = false) => DOTween.tweens.RemoveAll(x => ReferenceEquals(x.target, t));
     }

@@ -84,8 +84,7 @@ namespace UnityEngine
             foreach (Component c in components.ToArray())
             {
                 if (!activeInHierarchy) return;
-                if (!c.awoken) { c.awoken = true; Player.Send(c, "Awake"); }
-                if (c is Behaviour b && b.enabled) Player.Send(c, "OnEnable");
+                Wake(c);
             }
             foreach (Transform child in transform.children.ToArray())
                 if (child.gameObject.activeSelf) child.gameObject.Wake();
@@ -109,13 +108,15 @@ namespace UnityEngine
             var c = (Component)Activator.CreateInstance(type);
             c.gameObject = this;
             components.Add(c);
-            if (activeInHierarchy)
-            {
-                c.awoken = true;
-                Player.Send(c, "Awake");
-                if (c is Behaviour b && b.enabled) Player.Send(c, "OnEnable");
-            }
+            if (activeInHierarchy) Wake(c);
             return c;
+        }
+
+        /// <summary>Awake once, then OnEnable where the component is enabled.</summary>
+        static void Wake(Component c)
+        {
+            if (!c.awoken) { c.awoken = true; Player.Send(c, "Awake"); }
+            if (c is Behaviour b && b.enabled) Player.Send(c, "OnEnable");
         }
 
         public T GetComponent<T>()

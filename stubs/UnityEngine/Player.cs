@@ -72,7 +72,7 @@ namespace UnityEngine
         static string PathOf(GameObject go) => go.transform.parent is null ? go.name : PathOf(go.transform.parent.gameObject) + "/" + go.name;
 
         /// <summary>The first active object whose path of names ends with the given one, such as Reals/2.</summary>
-        public static GameObject Find(string path) => Active().FirstOrDefault(go => PathOf(go) == path || PathOf(go).EndsWith("/" + path));
+        public static GameObject Find(string path) => Active().FirstOrDefault(go => ("/" + PathOf(go)).EndsWith("/" + path));
 
         static void Frame()
         {
