@@ -36,8 +36,7 @@ public class AnimatedObject : MonoBehaviour
     }
     public void StopAnim()
     {
-        // DOTween.PauseAll pauses every running tween in the scene, not only this object's.
         CancelInvoke();
-        DOTween.PauseAll();
+        transform.DOPause();
     }
 }

@@ -107,5 +107,12 @@ namespace DG.Tweening
             => Axis(t, t.anchoredPosition.y, end, duration, snapping, y => t.anchoredPosition = new Vector2(t.anchoredPosition.x, y));
 
         public static int DOKill(this Transform t, bool complete = false) => DOTween.tweens.RemoveAll(x => ReferenceEquals(x.target, t));
+
+        public static int DOPause(this Transform t)
+        {
+            List<Tween> own = DOTween.tweens.Where(x => ReferenceEquals(x.target, t) && !x.paused).ToList();
+            own.ForEach(x => x.paused = true);
+            return own.Count;
+        }
     }
 }
