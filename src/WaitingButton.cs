@@ -19,9 +19,10 @@ public class WaitingButton : MonoBehaviour, IPointerDownHandler, IPointerUpHandl
         {
             timeMouseDown += Time.deltaTime;
             // Casting truncates, so this is true on every frame from 3.0 to just under 4 seconds
-            // held, and Button_Setting runs many times.
-            if ((int)timeMouseDown==3)
+            // held; isOpenPanel lets Button_Setting run once a press.
+            if ((int)timeMouseDown==3 && !isOpenPanel)
             {
+                isOpenPanel = true;
                 GameManagerScript.GM.Button_Setting();
             }
         }
