@@ -318,8 +318,8 @@ public class GameDrawScript : MonoBehaviour
         {
             GameManagerScript.GM.worldState = 0;
 
-            // Starting through selectLevelButton sets isFirstLoad, so the pools are reloaded from
-            // Resources each round.
+            // With rounds already won, selectLevelButton leaves isFirstLoad as it is, so the next
+            // round draws from what is left in the pools.
             GameManagerScript.GM.selectLevelButton(GameManagerScript.GM.levelState);
         }
 

@@ -205,18 +205,23 @@ public class GameManagerScript : MonoBehaviour
         }
 
         //setting Game Play
+        // The first of the five rounds loads both worlds' pools; the rounds that follow draw from
+        // what is left in them.
+        if (LevelCounter == 0)
+        {
+            GameScript.current.isFirstTime = true;
+            GameDrawScript.current.isFirstLoad = true;
+        }
         gameState = 2;
         CurrentState(gameState);
 
 
         if (isDragNDrop)
         {
-            GameScript.current.isFirstTime = true;
             GameScript.current.GameStart();
         }
         if (isDrawLine)
         {
-            GameDrawScript.current.isFirstLoad = true;
             GameDrawScript.current.GameStart();
         }
     }
