@@ -40,8 +40,6 @@ namespace DG.Tweening
             }
         }
 
-        public static void PauseAll() => tweens.ForEach(t => t.paused = true);
-
         /// <summary>Running tweens jump to their end and are removed.</summary>
         public static void CompleteAll()
         {
