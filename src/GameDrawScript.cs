@@ -55,9 +55,6 @@ public class GameDrawScript : MonoBehaviour
     //Game Start
     public void GameStart()
     {
-        // Unused local; the folders loaded below are picked by levelState.
-        var path = "Macthing";
-
         mainDGPS.Stop();
 
        
