@@ -349,8 +349,8 @@ public class GameDrawScript : MonoBehaviour
 
         // Empties the pool entirely; the next GameStart reloads it because selectLevelButton sets
         // isFirstLoad.
-        int coutns = pooledSprites.Count;
-        for (int i = 0; i < coutns; i++)
+        int count = pooledSprites.Count;
+        for (int i = 0; i < count; i++)
         {
             Sprite returnT = pooledSprites.FirstOrDefault();
             pooledSprites.Remove(returnT);
