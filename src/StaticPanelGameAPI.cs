@@ -55,7 +55,7 @@ public class StaticPanelGameAPI : MonoBehaviour {
             {
                 Debug.Log("WEB service");
                 //spliting data as per the charecter set at the end of the each.
-                data = www.text.ToString().Split('#');
+                data = www.text.Split('#');
                 AppDetails = new List<StaticDetails>();
                 int count = 0;
                 foreach (string item in data)
@@ -110,7 +110,7 @@ public class StaticPanelGameAPI : MonoBehaviour {
     bool IsSelfAndroid(string link)
     {
         // Takes the text after the first '='. A link without '=' throws here.
-        string packageName = link.Split('=')[1].ToString();
+        string packageName = link.Split('=')[1];
         if (packageName == Application.identifier)
             return true;
 
