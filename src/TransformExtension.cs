@@ -47,7 +47,7 @@ public static class TransformExtension
             no1 = no2;
             no2 = temp;
         }
-        return val >= no1 && val < no2 ? true : false;
+        return val >= no1 && val < no2;
     }
 
 }
