@@ -1,5 +1,5 @@
-// The objects that the game's Unity scene would hold, built in code and wired as the scripts expect
-// (shared/SCENE.md), inactive under one root for Player.Load. Art and clips are blank placeholders.
+// The objects that the game's Unity scene would hold, built in code and wired as the scripts expect,
+// inactive under one root for Player.Load. Art and clips are blank placeholders.
 using System;
 using System.Collections;
 using System.Linq;

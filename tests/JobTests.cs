@@ -5,7 +5,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>One test a job of shared/JOBS.md, played as a player would.</summary>
+/// <summary>One test a job the game offers, played as a player would.</summary>
 public class JobTests
 {
     [Fact]
