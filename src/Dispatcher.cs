@@ -8,7 +8,7 @@ using UnityEngine.UI;
 
 public static class Dispatcher
 {
-    #region MonoBeahiour
+    #region MonoBehaviour
     /// <summary>
     /// Runs on _mono, so if it is disabled or destroyed before the delay ends, the action never
     /// runs.
